@@ -140,8 +140,8 @@ namespace SoftArtisans.OfficeWriter.PowerPointWriter
             response.ContentType = "application/vnd.openxmlformats-officedocument.presentationml.presentation";
             response.AddHeader("Content-Disposition", (openInBrowser ? "inline" : "attachment") + "; filename=" + fileName);
             response.BinaryWrite(file.ToArray());
-            // Under Mono the page's catch block can swallow End's abort, so nothing written
-            // after the deck is sent.
+            // Under Mono a concurrent request can let the page's catch block swallow End's abort;
+            // with the deck flushed and later output suppressed, no page HTML follows it.
             response.Flush();
             response.SuppressContent = true;
             response.End();
