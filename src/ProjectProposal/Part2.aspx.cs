@@ -27,14 +27,14 @@ namespace ProjectProposal
 
 
 
-                using (PowerPointTemplate prod = new PowerPointTemplate())
+                using (PowerPointTemplate template = new PowerPointTemplate())
                 {
 
 
-                    prod.Open(Page.MapPath(@"//templates//part2_template.pptx"));
+                    template.Open(Page.MapPath(@"//templates//part2_template.pptx"));
 
 
-                    DataBindingProperties groupProps = prod.CreateDataBindingProperties();
+                    DataBindingProperties groupProps = template.CreateDataBindingProperties();
 
                     // The seven values pair by position with colNames below, so both arrays must
                     // keep the same length and order.
@@ -43,7 +43,7 @@ namespace ProjectProposal
 
                     // Binds a single row to the data source named "Proposal" in the template; the
                     // name must match the template's merge fields.
-                    prod.BindData(values, colNames, "Proposal", groupProps);
+                    template.BindData(values, colNames, "Proposal", groupProps);
 
                     // The leading slashes make MapPath resolve from the application root, not from
                     // this page's folder.
@@ -53,13 +53,13 @@ namespace ProjectProposal
                     // Set after the Proposal bind, so only the Team and Cost tables are paged, ten
                     // rows per slide; 25 rows would fill three slides.
                     groupProps.MaxRowsPerSlide = 10;
-                    prod.BindData(dt, "Team", groupProps);
-                    prod.BindData(cost, "Cost", groupProps);
+                    template.BindData(dt, "Team", groupProps);
+                    template.BindData(cost, "Cost", groupProps);
                     // Process must follow every BindData call and come before Save.
-                    prod.Process();
+                    template.Process();
 
                     // Writes the deck into the HTTP response as Part2_Output.pptx.
-                    prod.Save(Page.Response, "Part2_Output.pptx", false);
+                    template.Save(Page.Response, "Part2_Output.pptx", false);
                 }
             }
             catch (Exception ex)

@@ -27,19 +27,19 @@ namespace ProjectProposal
 
 
 
-                using (PowerPointTemplate prod = new PowerPointTemplate())
+                using (PowerPointTemplate template = new PowerPointTemplate())
                 {
 
 
-                    prod.Open(Page.MapPath(@"//templates//part3_template.pptx"));
+                    template.Open(Page.MapPath(@"//templates//part3_template.pptx"));
 
 
-                    DataBindingProperties groupProps = prod.CreateDataBindingProperties();
+                    DataBindingProperties groupProps = template.CreateDataBindingProperties();
 
                      object[] values = new object[] { "Surgery Schedule", "January 1, 2014", "Under Review", "Dana Whitfield", "January 1, 2015", "6 months", "Software to schedule surgeries that require multiple resources such as surgeons, assistants, nurses, pre-op and post-op space, surgery theater, long-term recovery rooms."};
                     string[] colNames = new string[] { "Name", "Date", "ReviewStatus", "Leader", "Start", "Estimate", "Summary" };
 
-                    prod.BindData(values, colNames, "Proposal", groupProps);
+                    template.BindData(values, colNames, "Proposal", groupProps);
 
                     DataTable dt = GetCSVData(Page.MapPath(@"//data//Team.csv"));
                     DataTable cost = GetCSVData(Page.MapPath(@"//data//Cost.csv"));
@@ -47,17 +47,17 @@ namespace ProjectProposal
                     // Set after the Proposal bind, so only Team and Cost are paged, ten rows per
                     // slide.
                     groupProps.MaxRowsPerSlide = 10;
-                    prod.BindData(dt, "Team", groupProps);
-                    prod.BindData(cost, "Cost", groupProps);
+                    template.BindData(dt, "Team", groupProps);
+                    template.BindData(cost, "Cost", groupProps);
                     // Process must run before the template is reopened, or the removed slide would
                     // still hold unfilled fields.
-                    prod.Process();
+                    template.Process();
 
                     //open the processed template and remove the last slide
                     PowerPointApplication ppA = new PowerPointApplication();
                     // Reopens the processed template as an editable presentation so slides can be
                     // removed before saving.
-                    Presentation p = ppA.Open(prod);
+                    Presentation p = ppA.Open(template);
 
                     //remove the last slide of the template
                     int slideCount = p.Slides.Count;

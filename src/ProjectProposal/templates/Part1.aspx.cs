@@ -26,16 +26,16 @@ namespace ProjectProposal.templates
 
 
 
-                using (PowerPointTemplate prod = new PowerPointTemplate())
+                using (PowerPointTemplate template = new PowerPointTemplate())
                 {
 
 
                     // The leading slashes make MapPath resolve from the application root, even
                     // though this page sits in the templates folder.
-                    prod.Open(Page.MapPath(@"//templates//part1_template.pptx"));
+                    template.Open(Page.MapPath(@"//templates//part1_template.pptx"));
 
 
-                    DataBindingProperties groupProps = prod.CreateDataBindingProperties();
+                    DataBindingProperties groupProps = template.CreateDataBindingProperties();
 
                     // Values pair by position with colNames below, so both arrays must keep the
                     // same length and order.
@@ -44,12 +44,12 @@ namespace ProjectProposal.templates
 
                     // Binds one row to the "Proposal" data source, whose name must match the
                     // template's merge fields.
-                    prod.BindData(values, colNames, "Proposal", groupProps); 
+                    template.BindData(values, colNames, "Proposal", groupProps); 
                   
                     // Process must come after binding and before Save.
-                    prod.Process();
+                    template.Process();
 
-                    prod.Save(Page.Response, "Part1_Output.pptx", false);
+                    template.Save(Page.Response, "Part1_Output.pptx", false);
                 }
             }
             catch (Exception ex)
